@@ -17,7 +17,7 @@ namespace selvolix
             // The proxy wraps the game's callback and is registered through the activity.
             // initializeAd must run before any other method, because every other method reads
             // m_activity or instance and both stay null until this point.
-            this.instance.CallStatic("setCallBackListener", new AndoirdAdCallback(callback), activity);
+            this.instance.CallStatic("setCallBackListener", new AndroidAdCallback(callback), activity);
         }
 
         /// <summary>
@@ -25,10 +25,10 @@ namespace selvolix
         /// match a method of the Java listener interface in name and parameters, or that event
         /// never reaches the game.
         /// </summary>
-        public class AndoirdAdCallback : AndroidJavaProxy
+        public class AndroidAdCallback : AndroidJavaProxy
         {
             private AdCallback cb;
-            public AndoirdAdCallback(AdCallback callback) : base(
+            public AndroidAdCallback(AdCallback callback) : base(
                 "com.selvolix.unityplugin.fenvedorCallback")
             {
                 this.cb = callback;
@@ -87,10 +87,10 @@ namespace selvolix
                 cb.onVideoResult(state);
             }
         }
-        public class AndoirdAdVideoCallback : AndroidJavaProxy
+        public class AndroidAdVideoCallback : AndroidJavaProxy
         {
             private AdCallback cb;
-            public AndoirdAdVideoCallback(AdCallback callback) : base(
+            public AndroidAdVideoCallback(AdCallback callback) : base(
                 "com.selvolix.VideoAdListener")
             {
                 this.cb = callback;

@@ -21,7 +21,7 @@ public class AdPluginTests
     [Fact]
     public void StartRegistersTheGamesCallback()
     {
-        Assert.IsType<AdPlugin.AndoirdAdCallback>(FenvedorUtil.listener);
+        Assert.IsType<AdPlugin.AndroidAdCallback>(FenvedorUtil.listener);
         Assert.NotNull(plugin.m_activity);
         Assert.NotNull(plugin.instance);
     }
@@ -31,7 +31,7 @@ public class AdPluginTests
     {
         string[] popup = { "onPopupReady", "onPopupShow", "onPopupFail", "onPopupRequest", "onPopupClose", "onPopupClick" };
         string[] video = { "onVideoReady", "onVideoFail", "onVideoRequest", "onVideoStart", "onVideoClick" };
-        var videoListener = new AdPlugin.AndoirdAdVideoCallback(new LogCallback(events.Add));
+        var videoListener = new AdPlugin.AndroidAdVideoCallback(new LogCallback(events.Add));
         foreach (string name in popup.Concat(video))
         {
             FenvedorUtil.listener.Invoke(name, new object[0]);
