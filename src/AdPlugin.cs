@@ -117,8 +117,7 @@ namespace selvolix
             }
             public void onVideoResult(bool state)
             {
-                cb.onVideoResult(state)
-                    ;
+                cb.onVideoResult(state);
             }
         }
 
